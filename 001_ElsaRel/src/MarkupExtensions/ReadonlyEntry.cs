@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace ElsaRel.MarkupExtensions
+{
+    public class ReadonlyEntry : Entry
+    {
+    }
+}

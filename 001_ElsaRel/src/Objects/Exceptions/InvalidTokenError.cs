@@ -1,0 +1,12 @@
+namespace ElsaRel.Objects.Exceptions
+{
+    public class InvalidTokenError : AppError
+    {
+        public InvalidTokenError() : base(new string[]
+
+        {
+        })
+        {
+        }
+    }
+}

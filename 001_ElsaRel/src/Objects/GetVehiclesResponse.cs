@@ -1,0 +1,14 @@
+namespace ElsaRel.Objects
+{
+    public class GetVehiclesResponse
+    {
+        public int Id { get; set; }
+        public string Make { get; set; }
+        public string Model { get; set; }
+        public long BeginYear { get; set; }
+        public long EndYear { get; set; }
+        public bool? TextNotification { get; set; }
+        public bool? EmailNotification { get; set; }
+        public bool? PushNotification { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElsaRel.Objects
+{
+    public class RosieMake
+    {
+        public string Make { get; set; }
+    }
+}

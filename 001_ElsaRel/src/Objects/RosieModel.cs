@@ -1,0 +1,7 @@
+namespace ElsaRel.Objects
+{
+    public class RosieModel
+    {
+        public string Model { get; set; }
+    }
+}

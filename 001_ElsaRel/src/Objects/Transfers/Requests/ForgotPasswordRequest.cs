@@ -1,0 +1,7 @@
+namespace ElsaRel.Objects.Transfers.Requests
+{
+    public class ForgotPasswordRequest
+    {
+        public string Email { get; set; }
+    }
+}

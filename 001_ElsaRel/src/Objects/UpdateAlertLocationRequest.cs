@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace ElsaRel.Objects
+{
+    public class UpdateAlertLocationRequest
+    {
+        public List<int> LocationCodes { get; set; }
+        public string PostalCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ElsaRel.Services
+{
+    public interface IBrowser
+    {
+        void Show(string url);
+    }
+}

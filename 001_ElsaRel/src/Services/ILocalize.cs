@@ -1,0 +1,7 @@
+namespace ElsaRel.Services
+{
+    public interface ILocalize
+    {
+        void SetLocale();
+    }
+}

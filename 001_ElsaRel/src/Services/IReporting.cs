@@ -1,0 +1,9 @@
+namespace ElsaRel.Services
+{
+    using System;
+
+    public interface IReporting
+    {
+        void Report( Exception exception );
+    }
+}

@@ -1,0 +1,14 @@
+using ElsaRel.Services;
+
+namespace ElsaRel.ViewModels
+{
+    public class WebViewPageViewModel : BaseViewModel
+    {
+        public WebViewPageViewModel(INavigator navigation) : base(navigation)
+        {
+            Microsoft.AppCenter.Analytics.Analytics.TrackEvent("Initializing WebViewPageViewModel", null);
+        }
+
+        public string Url { get; set; }
+    }
+}

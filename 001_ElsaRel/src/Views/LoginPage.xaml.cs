@@ -1,0 +1,56 @@
+using System;
+using ElsaRel.ViewModels;
+using Autofac;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using ElsaRel.MarkupExtensions;
+using Xamarin.Essentials;
+
+namespace ElsaRel.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class LoginPage : ContentPage
+    {
+        private readonly LoginPageViewModel _viewModel;
+
+        public LoginPage()
+        {
+            InitializeComponent();
+
+			BindingContext = _viewModel = App.Container.Resolve<LoginPageViewModel>();
+
+			Browser.Navigating += async (s, e) =>
+			{
+				if (e.Url.StartsWith("http"))
+				{
+					try
+					{
+						await Launcher.OpenAsync(new Uri(e.Url));
+					}
+					catch (Exception)
+					{
+					}
+
+					e.Cancel = true;
+				}
+			};
+        }
+
+		protected override void OnAppearing()
+		{
+			base.OnAppearing();
+			App.BlockBack = true;
+			_viewModel.OnAppearing();
+
+			WebViewSource htmlSource = new HtmlWebViewSource();
+			((HtmlWebViewSource)htmlSource).Html = _viewModel.TermsHtml;
+			Browser.Source = htmlSource;
+		}
+
+		protected override void OnDisappearing()
+		{
+			App.BlockBack = false;
+			base.OnDisappearing();
+		}
+    }
+}
