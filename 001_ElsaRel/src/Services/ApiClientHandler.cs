@@ -42,7 +42,7 @@ namespace ElsaRel.Services
         /// A failed response becomes the error Processing expects: InvalidTokenError for 401, else
         /// an AppError with the server's errors.
         /// </summary>
-        public static async Task<Exception> ToAppError(HttpResponseMessage response)
+        public static async ValueTask<Exception> ToAppError(HttpResponseMessage response)
         {
             if (response.IsSuccessStatusCode)
             {
