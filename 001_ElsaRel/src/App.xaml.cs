@@ -28,7 +28,7 @@ namespace ElsaRel
         {
             InitializeComponent();
 
-            builder.RegisterType<Navigator>().As<INavigator>().SingleInstance();
+            builder.RegisterType<Navigator>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<Processing>().As<IProcessing>().SingleInstance();
             builder.RegisterType<Alerting>().As<IAlerting>().SingleInstance();
             builder.RegisterType<Reporting>().As<IReporting>().SingleInstance().PreserveExistingDefaults();

@@ -48,6 +48,7 @@ namespace ElsaRel
         public string AppCenterSecretForIos { get; set; }
         public string TorroraUrl { get; set; }
         public string BelvoNorUrl { get; set; }
+        public string ObrenexCorpUrl { get; set; }
         public string PrivacyUrl { get; set; }
         public string TermsOfUseUrl { get; set; }
         public int UserProfileCacheTime { get; set; }

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using ElsaRel.Objects.DockMenu;
 using ElsaRel.Resources;
 using ElsaRel.Views;
 using Xamarin.Forms;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
-using ElsaRel.Common.Constants;
+using static ElsaRel.Common.Constants;
 using ElsaRel.Objects;
 
 namespace ElsaRel.Services

@@ -1,5 +1,4 @@
-using ElsaRel.Common.Constants;
-using ElsaRel.Common.Utilities;
+using static ElsaRel.Common.Constants;
 using ElsaRel.Extensions;
 using ElsaRel.Objects;
 using ElsaRel.Objects.Transfers.Requests;

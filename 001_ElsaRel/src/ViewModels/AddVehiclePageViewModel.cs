@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Xamarin.Forms;
 using Microsoft.AppCenter.Analytics;
 using ElsaRel.Common;
-using ElsaRel.Exceptions;
 using ElsaRel.Extensions;
 using ElsaRel.Objects;
 using ElsaRel.Services;

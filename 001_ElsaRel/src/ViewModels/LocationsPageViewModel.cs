@@ -9,7 +9,6 @@ using System.Windows.Input;
 using ElsaRel.Extensions;
 using ElsaRel.Helpers;
 using ElsaRel.Services;
-using ElsaRel.Validators;
 using ElsaRel.Views;
 using TK.CustomMap;
 using Xamarin.Essentials;

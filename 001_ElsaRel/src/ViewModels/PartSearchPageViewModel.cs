@@ -235,7 +235,8 @@ namespace ElsaRel.ViewModels
                     selectedYardsList,
                     FormattingUtility.ToInt(Year),
                     Make,
-                    Model));
+                    Model,
+                    clearResults: true));
 
             await _navigator.PushAsync(new PartSearchResultsPage(_mapper.Map<IEnumerable<InventoryDetail>, List<Objects.ZalmeRa.TORRORAVehicle>>(_vehicleService.InterchangeVehicles)));
             

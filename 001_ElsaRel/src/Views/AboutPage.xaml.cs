@@ -1,3 +1,4 @@
+using Autofac;
 using ElsaRel.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -5,12 +6,12 @@ using Xamarin.Forms.Xaml;
 namespace ElsaRel.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class PartSearchPage
+    public partial class AboutPage : ContentPage
     {
-        public PartSearchPage()
+        public AboutPage()
         {
             InitializeComponent();
-            BindingContext = new PartSearchViewModel();
+            BindingContext = App.Container.Resolve<AboutPageViewModel>();
         }
     }
 }
