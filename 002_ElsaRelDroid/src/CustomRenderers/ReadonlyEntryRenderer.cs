@@ -3,6 +3,8 @@ using Android.Graphics;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(ElsaRel.MarkupExtensions.ReadonlyEntry), typeof(ElsaRel.Droid.CustomRenderers.ReadonlyEntryRenderer))]
+
 namespace ElsaRel.Droid.CustomRenderers
 {
     public class ReadonlyEntryRenderer : EntryRenderer

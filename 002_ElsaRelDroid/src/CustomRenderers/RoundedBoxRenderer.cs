@@ -4,6 +4,9 @@ using Android.Graphics;
 using ElsaRel.Objects.Badge;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using Rect = Android.Graphics.Rect;
+
+[assembly: ExportRenderer(typeof(RoundedBox), typeof(ElsaRel.Droid.CustomRenderers.RoundedBoxRenderer))]
 
 namespace ElsaRel.Droid.CustomRenderers
 {

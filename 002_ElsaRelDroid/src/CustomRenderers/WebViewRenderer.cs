@@ -4,6 +4,8 @@ using ElsaRel.MarkupExtensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(WebViewExtension), typeof(ElsaRel.Droid.CustomRenderers.WebViewRenderer))]
+
 namespace ElsaRel.Droid.CustomRenderers
 {
     public class WebViewRenderer : Xamarin.Forms.Platform.Android.WebViewRenderer

@@ -6,6 +6,8 @@ using ZXing.Rendering;
 using ZXing;
 using Android.Graphics;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ElsaRel.Droid.Services.BarcodeService))]
+
 namespace ElsaRel.Droid.Services
 {
     public class BarcodeService : ElsaRel.Services.IBarcodeService, IDisposable
