@@ -59,8 +59,10 @@ namespace TK.CustomMap
             double minLongitude = list.Min(p => p.Longitude), maxLongitude = list.Max(p => p.Longitude);
             var latitudeDegrees = maxLatitude - minLatitude;
             var longitudeDegrees = maxLongitude - minLongitude;
-            if (Height > 2 * padding) latitudeDegrees *= Height / (Height - 2 * padding);
-            if (Width > 2 * padding) longitudeDegrees *= Width / (Width - 2 * padding);
+            // A map that has not been laid out yet pads as on a phone-sized view.
+            double height = Height > 0 ? Height : 300, width = Width > 0 ? Width : 360;
+            if (height > 2 * padding) latitudeDegrees *= height / (height - 2 * padding);
+            if (width > 2 * padding) longitudeDegrees *= width / (width - 2 * padding);
 
             MapRegion = new MapSpan(new Position((minLatitude + maxLatitude) / 2, (minLongitude + maxLongitude) / 2), latitudeDegrees, longitudeDegrees);
         }

@@ -39,7 +39,7 @@ namespace Xamarin.Forms.Platform.Android
                 int index = p.Items.IndexOf(p.Items.FirstOrDefault(i => Same(i, item)) ?? "");
                 p.SelectedIndex = index >= 0 ? index : int.Parse(item);
             });
-            DeviceHost.Commands["toggle"] = arg => Split<VisualElement>(arg, e => e is Switch || e is CheckBox, (e, rest) => Toggle(e));
+            DeviceHost.Commands["toggle"] = arg => Split<VisualElement>(arg, e => e is Switch || e is CheckBox, (e, rest) => Toggle(e), true);
             DeviceHost.Commands["select"] = Select;
             DeviceHost.Commands["menu"] = arg => ((FlyoutPage)Current.MainPage).IsPresented = true;
         }
@@ -250,8 +250,14 @@ namespace Xamarin.Forms.Platform.Android
             _ => null
         }, key);
 
-        static void Split<T>(string arg, Func<T, bool> kind, Action<T, string> act) where T : Element
+        static void Split<T>(string arg, Func<T, bool> kind, Action<T, string> act, bool byIndex = false) where T : Element
         {
+            // A view with neither id nor text is named by its place among its kind: "toggle 0".
+            if (byIndex && int.TryParse(arg, out int index))
+            {
+                act(Find<T>(kind).ElementAt(index), "");
+                return;
+            }
             string[] words = arg.Split(' ');
             for (int n = words.Length; n > 0; n--)
             {
@@ -281,7 +287,10 @@ namespace Xamarin.Forms.Platform.Android
 
         static void Tap(string arg)
         {
-            List<Element> matches = Find<Element>(e => Matches(e, arg)).ToList();
+            // A button with neither id nor text is named by its place among the buttons: "tap 1".
+            List<Element> matches = int.TryParse(arg, out int place)
+                ? Find<Element>(e => e is Button || e is ImageButton || e is MenuItem).Skip(place).Take(1).ToList()
+                : Find<Element>(e => Matches(e, arg)).ToList();
             string[] words = arg.Split(' ');
             if (matches.Count == 0 && words.Length > 1 && int.TryParse(words.Last(), out int nth))
             {

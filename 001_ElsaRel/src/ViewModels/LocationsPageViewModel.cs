@@ -123,7 +123,7 @@ namespace ElsaRel.ViewModels
 			}
 		}
 
-		public string Address { get => _address; set => SetProperty(ref _address, value); }
+		public string Address { get => _address; set => SetProperty(ref _address, value, () => OnPropertyChanged(nameof(HasAddress))); }
 
 		public Distance ZoomLevel { get => _zoomLevel; set => SetProperty(ref _zoomLevel, value); }
 
