@@ -38,7 +38,6 @@ namespace Android.Graphics
 
         public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(width, height);
 
-        public int GetPixel(int x, int y) => _pixels[y * Width + x];
 
         public void SetPixel(int x, int y, int color) => _pixels[y * Width + x] = color;
 
