@@ -133,6 +133,9 @@ namespace ElsaRel.Droid
         {
             base.OnDestroy();
             Instance = null;
+            AppDomain.CurrentDomain.UnhandledException -= CurrentDomainOnUnhandledException;
+            TaskScheduler.UnobservedTaskException -= TaskSchedulerOnUnobservedTaskException;
+            AndroidEnvironment.UnhandledExceptionRaiser -= AndroidEnvironmentOnUnhandledException;
         }
 
         protected override void OnNewIntent(Intent intent)
@@ -147,6 +150,7 @@ namespace ElsaRel.Droid
             if (Intent.HasExtra("navigate"))
             {
                 ProcessNotification();
+                Intent.RemoveExtra("navigate");
             }
         }
 

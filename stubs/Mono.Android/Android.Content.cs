@@ -59,6 +59,8 @@ namespace Android.Content
         public string GetStringExtra(string name) => Extras.TryGetValue(name, out string value) ? value : null;
 
         public bool HasExtra(string name) => Extras.ContainsKey(name);
+
+        public void RemoveExtra(string name) => Extras.Remove(name);
     }
 
     public class DialogClickEventArgs : EventArgs

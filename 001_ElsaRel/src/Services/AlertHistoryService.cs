@@ -38,7 +38,8 @@ namespace ElsaRel.Services
         /// </summary>
         public async Task RefreshAlerts()
         {
-            var response = await _garageApi.GetAlerts(AlertType).ConfigureAwait(false);
+            // Resumes on the caller's (UI) thread, since the list below is bound to views.
+            var response = await _garageApi.GetAlerts(AlertType);
             // On a failed fetch, the current list and the badge stay as they were.
             if (!response.Success)
                 return;

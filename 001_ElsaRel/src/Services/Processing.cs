@@ -28,11 +28,11 @@ namespace ElsaRel.Services
             try
             {
                 // When offline, the action never runs; the user is sent to sign-in and the
-                // response still reports Succeed.
+                // response is a cancellation.
                 if (Connectivity.NetworkAccess != NetworkAccess.Internet)
                 {
                     _navigator.ShowLogin();
-                    return new Response { Succeed = true };
+                    return Response.Cancellation<Response>();
                 }
                 action.Invoke();
                 return Response.Success();
@@ -44,7 +44,8 @@ namespace ElsaRel.Services
         }
 
         /// <summary>
-        /// The caller creates the task, so the offline branch only skips awaiting it.
+        /// The caller creates the task, so the offline branch does not await it; its failure is
+        /// still reported.
         /// </summary>
         public async Task<Response> Process(Task task)
         {
@@ -53,7 +54,8 @@ namespace ElsaRel.Services
                 if (Connectivity.NetworkAccess != NetworkAccess.Internet)
                 {
                     _navigator.ShowLogin();
-                    return new Response { Succeed = true };
+                    task.ContinueWith(t => _reporting.Report(t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
+                    return Response.Cancellation<Response>();
                 }
                 await task;
                 return Response.Success();
@@ -77,7 +79,8 @@ namespace ElsaRel.Services
                 if (Connectivity.NetworkAccess != NetworkAccess.Internet)
                 {
                     _navigator.ShowLogin();
-                    return new Response<T> { Succeed = true };
+                    task.ContinueWith(t => _reporting.Report(t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
+                    return Response.Cancellation<Response<T>>();
                 }
                 var taskResponse = await task;
                 return Response<T>.Success(taskResponse);

@@ -63,6 +63,9 @@ namespace ElsaRel.Services
         {
             // Not wrapped in Processing, so failures propagate to the caller.
             var response = await _garageApi.LogIn(new LogInRequest(username, password)).ConfigureAwait(false);
+            // A refused sign-in carries no user; its errors reach the caller through Processing.
+            if (!response.Success)
+                throw new AppError(response.Errors ?? new string[0]);
             User = response.ResponseData;
             Settings.Token = User.Token;
             Settings.LoginUserName = User.UserName;

@@ -70,9 +70,10 @@ namespace ElsaRel.ViewModels
         /// </summary>
         public async void OnTapped(LinkItem link)
         {
-            // The field is cleared without a notification. Tapping the same link again then
-            // compares against null and counts as a change, so the page opens again.
+            // The list is told of the cleared selection, so tapping the same link again counts
+            // as a change and the page opens again.
             _selectedLink = null;
+            OnPropertyChanged(nameof(SelectedLink));
 
             await _navigation.PushAsync(new WebViewPage(link.Url, link.Text));
         }

@@ -248,10 +248,12 @@ namespace ElsaRel.ViewModels
                 Make = AllMakes.FirstOrDefault();
             else
             {
-                // Assigning the same make is not a change and triggers nothing. Raising the
-                // notification first lets the picker reselect it against the replaced list.
+                // Assigning the same make is not a change and triggers nothing, so the models of
+                // the new year are loaded here. Raising the notification first lets the picker
+                // reselect it against the replaced list.
                 OnPropertyChanged(nameof(Make));
                 Make = make;
+                MakeSelected();
             }
             OnPropertyChanged(nameof(EnableMakePicker));
             IsBusy = false;

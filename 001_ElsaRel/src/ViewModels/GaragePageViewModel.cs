@@ -21,6 +21,7 @@ namespace ElsaRel.ViewModels
         private readonly IProcessing _processing;
         private readonly IAlerting _alerting;
         private GarageVehicle _selectedVehicle;
+        private Command<GarageVehicle> _viewInventoryCommand;
 
         public GaragePageViewModel(IUserService userService, INavigator navigator, IVehicleService vehicleService, IProcessing processing, IAlerting alerting) : base (navigator)
         {
@@ -49,7 +50,7 @@ namespace ElsaRel.ViewModels
 
         public Command ViewInventoryCommand
         {
-            get { return new Command<GarageVehicle>(GoToViewInventory, CanExecute); }
+            get { return _viewInventoryCommand ?? (_viewInventoryCommand = new Command<GarageVehicle>(GoToViewInventory, CanExecute)); }
         }
 
         public GarageVehicle SelectedVehicle

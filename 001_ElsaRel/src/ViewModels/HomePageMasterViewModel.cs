@@ -84,7 +84,7 @@ namespace ElsaRel.ViewModels
                 new MenuItem() { ImageResourceLocation = "ic_check_black.png", MenuText = Lang.SellMyCarLabel },
                 new MenuItem() { ImageResourceLocation = "ic_account_circle_black.png", MenuText = Lang.Profile, AutomationId = "HomePageMaster_Profile_MenuItem" },
                 new MenuItem() { ImageResourceLocation = "ic_location_on_black.png", MenuText = Lang.Locations, AutomationId = "HomePageMaster_Locations_MenuItem" },
-                new MenuItem() { ImageResourceLocation = "ic_message_black.png", MenuText = Lang.Alerts, BadgeValue = Settings.AlertBadge, AutomationId= "HomePageMaster_Locations_MenuItem" },
+                new MenuItem() { ImageResourceLocation = "ic_message_black.png", MenuText = Lang.Alerts, BadgeValue = Settings.AlertBadge, AutomationId= "HomePageMaster_Alerts_MenuItem" },
                 new MenuItem() { ImageResourceLocation = "ic_info_black.png", MenuText = Lang.About, AutomationId = "HomePageMaster_About_MenuItem" },
                 new MenuItem() { ImageResourceLocation = "ic_arrow_back_black.png", MenuText = Lang.Logout, AutomationId = "HomePageMaster_Logout_MenuItem" }
             };

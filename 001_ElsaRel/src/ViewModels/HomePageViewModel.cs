@@ -26,7 +26,8 @@ namespace ElsaRel.ViewModels
             _processing = processing;
             _alerting = alerting;
 
-            DesiredPageChanged -= SetCurrentPage;
+            // Only the newest home page view model follows the desired page.
+            DesiredPageChanged = (a, c) => { };
             DesiredPageChanged += SetCurrentPage;
 
             Analytics.TrackEvent("Initializing HomePageViewModel");

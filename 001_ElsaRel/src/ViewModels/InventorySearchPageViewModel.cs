@@ -98,6 +98,7 @@ namespace ElsaRel.ViewModels
 
                 LaunchInventoryItem(value);
                 _selectedItem = null;
+                OnPropertyChanged(nameof(SelectedItem));
             }
         }
 

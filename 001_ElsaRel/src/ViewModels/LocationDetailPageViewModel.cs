@@ -114,6 +114,7 @@ namespace ElsaRel.ViewModels
 
         private void AllowFavoriteToggle(object sender, EventArgs args)
         {
+            _yardService.YardFavoriteUpdateComplete -= AllowFavoriteToggle;
             CanToggleFavorite = true;
         }
 

@@ -120,6 +120,7 @@ namespace ElsaRel.ViewModels
 				GoToSelectedYard(value);
 
 				_selectedYard = null;
+				OnPropertyChanged(nameof(SelectedYard));
 			}
 		}
 

@@ -46,6 +46,7 @@ namespace ElsaRel.ViewModels
 
                 _navigator.PushAsync(new VehicleDetailPage(_selectedItem));
                 _selectedItem = null;
+                OnPropertyChanged(nameof(SelectedItem));
             }
         }
 

@@ -16,7 +16,7 @@ namespace ElsaRel.ViewModels
             _navigator = navigator;
 
             if (Settings.SelectedPartOption != null)
-                SelectedPart = Settings.SelectedPartOption;
+                _selectedPart = Settings.SelectedPartOption;
         }
 
         public ReadOnlyObservableCollection<InterchangePart> PartOptions => _vehicleService.PartOptions;

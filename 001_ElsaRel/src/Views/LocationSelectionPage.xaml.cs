@@ -93,6 +93,7 @@ namespace ElsaRel.Views
             catch (Exception ex)
             {
                 // Unable to get location
+                await _alerting.Show(string.Empty, Lang.LocationServicesError, Lang.OK);
             }
         }
     }

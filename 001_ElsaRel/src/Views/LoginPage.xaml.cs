@@ -23,6 +23,8 @@ namespace ElsaRel.Views
 			{
 				if (e.Url.StartsWith("http"))
 				{
+					e.Cancel = true;
+
 					try
 					{
 						await Launcher.OpenAsync(new Uri(e.Url));
@@ -30,8 +32,6 @@ namespace ElsaRel.Views
 					catch (Exception)
 					{
 					}
-
-					e.Cancel = true;
 				}
 			};
         }

@@ -45,6 +45,7 @@ namespace ElsaRel.Tests.Jobs
             using var device = new Device();
             device.Do("tap LoginPage_ForgotPassword_Label");
             Assert.Contains("button \"Send Email\" [#PromptOk] (disabled)", device.Do("type PromptEntry john.smith@"));
+            Assert.DoesNotContain("(disabled)", device.Do("type PromptEntry John.Smith@Example.com"));
             Assert.DoesNotContain("(disabled)", device.Do("type PromptEntry john.smith@example.com"));
 
             var screen = device.Do("tap PromptOk", "!! alert");

@@ -33,7 +33,11 @@ namespace ElsaRel.Tests.Jobs
         {
             using var device = InGarage();
             device.Do("tap GaragePage_Save_ToolbarItem", "(AddVehiclePage)");
-            Assert.Contains("picker \"2010\" (18 items) [#AddVehiclePage_YearTo_Picker]", device.Do("pick AddVehiclePage_YearFrom_Picker 2010"));
+            device.Do("pick AddVehiclePage_YearFrom_Picker 2016");
+            Assert.Contains("picker \"\" (3 items) [#AddVehiclePage_Model_Picker]", device.Do("pick AddVehiclePage_Make_Picker Honda"));
+            var year2010 = device.Do("pick AddVehiclePage_YearFrom_Picker 2010");
+            Assert.Contains("picker \"2010\" (18 items) [#AddVehiclePage_YearTo_Picker]", year2010);
+            Assert.Contains("picker \"\" (4 items) [#AddVehiclePage_Model_Picker]", year2010);
             device.Do("pick AddVehiclePage_YearTo_Picker 2012");
             Assert.Contains("picker \"\" (3 items) [#AddVehiclePage_Model_Picker]", device.Do("pick AddVehiclePage_Make_Picker Toyota"));
             device.Do("pick AddVehiclePage_Model_Picker Camry");
@@ -60,6 +64,8 @@ namespace ElsaRel.Tests.Jobs
             Assert.Contains("(LocationDetailPage)", device.Do("tap InventorySearchPage_VehicleYardLink_Label", "(LocationDetailPage)"));
             device.Do("back");
             Assert.Contains("1HGCM56406A012345", device.Do("select InventorySearchPage_VehicleSearchResults_ListView 0"));
+            device.Do("back");
+            Assert.Contains("(VehicleDetailPage)", device.Do("select InventorySearchPage_VehicleSearchResults_ListView 0"));
             device.Do("back");
 
             Assert.DoesNotContain("Honda | Accord", device.Do("tap InventorySearchPage_Delete_ToolbarItem", "(GaragePage)"));

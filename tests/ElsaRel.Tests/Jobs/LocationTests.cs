@@ -51,6 +51,8 @@ namespace ElsaRel.Tests.Jobs
         public void J15_LocationDetailCallsDirectsLinksSearchesAndSavesTheFavorite()
         {
             using var device = InLocations();
+            device.Do("select 1");
+            device.Do("back");
             var detail = device.Do("select 1");
             Assert.Contains("label \"2250 Cobb Pkwy SE\"", detail);
 

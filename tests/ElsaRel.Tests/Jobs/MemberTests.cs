@@ -56,7 +56,10 @@ namespace ElsaRel.Tests.Jobs
             using var device = SignedIn();
             device.Open("Profile");
             device.Do("type ProfilePage_PostalCode_Entry 303");
-            Assert.Contains("Please enter a 5-digit ZIP code.", device.Do("tap ProfilePage_Save_Button"));
+            device.Do("type ProfilePage_Email_Entry John.Smith@Example.com");
+            var invalid = device.Do("tap ProfilePage_Save_Button");
+            Assert.Contains("Please enter a 5-digit ZIP code.", invalid);
+            Assert.DoesNotContain("label \"Please enter a valid email address.\"", invalid);
 
             device.Do("type ProfilePage_PostalCode_Entry 30060");
             device.Do("type ProfilePage_City_Entry Marietta");
@@ -77,6 +80,8 @@ namespace ElsaRel.Tests.Jobs
             var about = device.Open("About");
             Assert.Contains("label \"1.0.0\" [#AboutPage_Version_Label]", about);
             Assert.Contains("OBRENEX Corporation", about);
+            Assert.Contains("(WebViewPage)", device.Do("select AboutPage_Links_ListView Terms of Use"));
+            device.Do("back");
             Assert.Contains("(WebViewPage)", device.Do("select AboutPage_Links_ListView Terms of Use"));
         }
 

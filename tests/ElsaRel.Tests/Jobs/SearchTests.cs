@@ -32,6 +32,8 @@ namespace ElsaRel.Tests.Jobs
             var detail = device.Do("select 0");
             Assert.Contains("label \"2006\" [#VehicleDetailPage_Year_Label]", detail);
             Assert.Contains("label \"Honda\" [#VehicleDetailPage_Make_Label]", detail);
+            device.Do("back");
+            Assert.Contains("(VehicleDetailPage)", device.Do("select 0"));
 
             device.Do("back");
             device.Do("back");

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using ElsaRel.Objects;
 using ElsaRel.Objects.Transfers.Responses;
@@ -56,6 +58,27 @@ namespace ElsaRel.Tests.Rules
             Assert.Equal(0, Settings.AlertBadge);
         }
 
+        [Fact]
+        public async Task Refresh_ChangesTheBoundListOnTheCallersThread()
+        {
+            var ui = new UiContext();
+            SynchronizationContext changedOn = null;
+            ((INotifyCollectionChanged)_service.Alerts).CollectionChanged += (s, e) => changedOn = SynchronizationContext.Current;
+            _api.On(nameof(IGarageApi.GetAlerts), _ => Task.Run(async () =>
+            {
+                await Task.Delay(50);
+                return new ObrenexApiResponse<List<Alert>> { Success = true, ResponseData = new List<Alert> { At(1, 0) } };
+            }));
+
+            var test = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(ui);
+            var refresh = _service.RefreshAlerts();
+            SynchronizationContext.SetSynchronizationContext(test);
+            await refresh;
+
+            Assert.Same(ui, changedOn);
+        }
+
         private static Alert At(int id, int daysAgo, bool read = false) =>
             new Alert { Id = id, CreateTimestamp = DateTime.Now.AddDays(-daysAgo), IsRead = read };
 
@@ -65,6 +88,17 @@ namespace ElsaRel.Tests.Rules
             // The page's binding reads the list before it appears.
             _ = _viewModel.ListOfAlertsList;
             _viewModel.OnAppearing();
+        }
+
+        /// <summary>A UI thread's context: what is posted to it runs with it as the current context.</summary>
+        private sealed class UiContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) => base.Post(_ =>
+            {
+                SetSynchronizationContext(this);
+                d(state);
+                SetSynchronizationContext(null);
+            }, null);
         }
     }
 }

@@ -69,6 +69,18 @@ namespace ElsaRel.Tests.Rules
             Assert.Equal(0, _rosie.Count(nameof(IRosieApi.GetInterchangeVehicleTypes)));
         }
 
+        [Fact]
+        public void TrimPage_OpensOnTheEarlierChoiceWithoutClosingAModal()
+        {
+            var navigator = Fake<INavigator>.Create();
+            Settings.SelectedPartOption = Trim("4 door", "I1");
+
+            var trimPage = new PartTrimSelectionPageViewModel(new VehicleService(null, _rosie.Object, null), navigator.Object);
+
+            Assert.Equal("4 door", trimPage.SelectedPart.FitmentNote);
+            Assert.Empty(navigator.Calls);
+        }
+
         private static InterchangePart Trim(string note, string number) => new InterchangePart { FitmentNote = note, InterchangeNumber = number };
 
         private void ChoosePart(params InterchangePart[] trims)

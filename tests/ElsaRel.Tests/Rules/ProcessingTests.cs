@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 using ElsaRel.Objects.Exceptions;
 using ElsaRel.Services;
@@ -15,18 +16,22 @@ namespace ElsaRel.Tests.Rules
         private Processing Processing => new Processing(_navigator.Object, _reporting.Object);
 
         [Fact]
-        public async Task Offline_ShowsLoginAndSucceedsWithoutRunningTheWork()
+        public async Task Offline_ShowsLoginCancelsWithoutRunningTheWorkAndReportsAStartedTasksFailure()
         {
             Connectivity.NetworkAccess = NetworkAccess.None;
             try
             {
                 var ran = false;
-                Assert.True(Processing.Process(() => ran = true).Succeed);
-                Assert.True((await Processing.Process(Task.FromException(new AppError("x")))).Succeed);
-                Assert.True((await Processing.Process(Task.FromException<int>(new AppError("x")))).Succeed);
+                var error = new AppError("x");
+                Assert.True(Processing.Process(() => ran = true).Canceled);
+                Assert.True((await Processing.Process(Task.CompletedTask)).Canceled);
+                var response = await Processing.Process(Task.FromException<int>(error));
+                Assert.True(response.Canceled);
+                Assert.False(response.Succeed);
                 Assert.False(ran);
                 Assert.Equal(3, _navigator.Count(nameof(INavigator.ShowLogin)));
-                Assert.Empty(_reporting.Calls);
+                Assert.True(SpinWait.SpinUntil(() => _reporting.Calls.Count == 1, 5000));
+                Assert.Same(error, _reporting.Calls[0].Args[0]);
             }
             finally
             {

@@ -27,5 +27,17 @@ namespace ElsaRel.Tests.Rules
             Assert.Equal(fetches == 1 ? "99" : "10", Settings.User.AvailablePoints);
             Assert.True(Settings.UserProfileCachedOn > DateTime.UtcNow.AddMinutes(-Config.Current.UserProfileCacheTime));
         }
+
+        [Fact]
+        public async Task Authenticate_RefusedWithoutAUser_FailsWithTheServersErrors()
+        {
+            var api = Fake<IGarageApi>.Create().On(nameof(IGarageApi.LogIn),
+                _ => Task.FromResult(new ObrenexApiResponse<User> { Success = false, Errors = new[] { "Account locked" } }));
+
+            var response = await RulesSetup.Processing().Process(new UserService(api.Object, null, RulesSetup.Processing(), null).Authenticate("jsmith", "Garage123"));
+
+            Assert.False(response.Canceled);
+            Assert.Equal(new[] { "Account locked" }, response.Errors);
+        }
     }
 }

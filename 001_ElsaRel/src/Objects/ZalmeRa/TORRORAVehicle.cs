@@ -42,7 +42,7 @@ namespace ElsaRel.Objects.ZalmeRa
             get
             {
                 var photos = new List<string>();
-                if (Photos != null && Photos.Any())
+                if (Photos != null && Photos.Any(p => !p.IsInternal))
                 {
                     photos.AddRange(Photos
                         .Where(p => !p.IsInternal)

@@ -24,16 +24,18 @@ namespace ElsaRel.Views.TemplateSelectors
 
         protected override void OnBindingContextChanged()
         {
-            // A null or non-vehicle context returns early and skips the base call, so the image
-            // from the previous binding stays in place.
+            base.OnBindingContextChanged();
+
+            // A null or non-vehicle context clears the image from the previous binding.
             if (!(BindingContext is TORRORAVehicle vehicle))
+            {
+                cachedImage.Source = null;
                 return;
+            }
 
             // Only the first photo is shown. PhotosViewer must hold at least one entry, or
             // indexing throws.
             cachedImage.Source = vehicle.PhotosViewer[0];
-
-            base.OnBindingContextChanged();
         }
     }
 }
