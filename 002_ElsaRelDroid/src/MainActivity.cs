@@ -103,8 +103,7 @@ namespace ElsaRel.Droid
 
         private void AndroidEnvironmentOnUnhandledException(object sender, RaiseThrowableEventArgs e)
         {
-            Exception exception = e.Exception;
-            Crashes.TrackError(exception, new Dictionary<string, string>
+            Crashes.TrackError(e.Exception, new Dictionary<string, string>
             {
                 { "Method", "AndroidEnvironmentOnUnhandledException" }
             });
@@ -112,8 +111,7 @@ namespace ElsaRel.Droid
 
         private void TaskSchedulerOnUnobservedTaskException(object sender, UnobservedTaskExceptionEventArgs e)
         {
-            AggregateException exception = e.Exception;
-            Crashes.TrackError(exception, new Dictionary<string, string>
+            Crashes.TrackError(e.Exception, new Dictionary<string, string>
             {
                 { "Method", "TaskSchedulerOnUnobservedTaskException" }
             });
@@ -167,8 +165,7 @@ namespace ElsaRel.Droid
         private static void DialogNotify(string title, string message)
         {
             Instance.RunOnUiThread(() => {
-                AlertDialog.Builder builder = new AlertDialog.Builder(Instance);
-                AlertDialog alert = builder.Create();
+                AlertDialog alert = new AlertDialog.Builder(Instance).Create();
                 alert.SetTitle(title);
                 alert.SetButton("Ok", (a, e) => { alert.Dismiss(); });
                 alert.SetMessage(message);

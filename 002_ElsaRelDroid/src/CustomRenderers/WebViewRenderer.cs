@@ -30,9 +30,9 @@ namespace ElsaRel.Droid.CustomRenderers
         {
             // Each action reads Control when it runs. Once the native view is gone, the actions do
             // nothing and CanGoBackFunction returns false.
-            element.RefreshCommand = new Action(() => Control?.Reload());
+            element.RefreshCommand = () => Control?.Reload();
 
-            element.GoBackCommand = new Action(() =>
+            element.GoBackCommand = () =>
             {
                 var webView = Control;
 
@@ -42,13 +42,13 @@ namespace ElsaRel.Droid.CustomRenderers
                 {
                     webView.GoBack();
                 }
-            });
+            };
 
-            element.CanGoBackFunction = new Func<bool>(() =>
+            element.CanGoBackFunction = () =>
             {
                 var webView = Control;
                 return webView != null && webView.CanGoBack();
-            });
+            };
         }
     }
 }

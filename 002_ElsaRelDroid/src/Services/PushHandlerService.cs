@@ -52,8 +52,7 @@ namespace ElsaRel.Droid.Services
 
             // The random number is both the PendingIntent request code and the notification id.
             // Each notification then keeps its own extras and does not replace an earlier one.
-            var rnd = new System.Random();
-            var uniqueNo = rnd.Next();
+            var uniqueNo = new Random().Next();
 
             var alertMessage = intent.GetStringExtra("message") ?? string.Empty;
 
