@@ -26,8 +26,7 @@ namespace ElsaRel
 
                 var typeInfo = typeof(Config).GetTypeInfo();
 
-                var resource = Configuration(typeInfo);
-                using (Stream stream = typeInfo.Assembly.GetManifestResourceStream(resource))
+                using (Stream stream = typeInfo.Assembly.GetManifestResourceStream(ResourceName(typeInfo)))
                 {
                     if (stream != null)
                     {
@@ -59,10 +58,9 @@ namespace ElsaRel
             return Apis?.FirstOrDefault(a => a.Name == name);
         }
 
-        private static string Configuration(TypeInfo type)
+        private static string ResourceName(TypeInfo type)
         {
-            string environment = string.Empty;
-            environment = "prod";
+            string environment = "prod";
 
             return type.Namespace + ".config." + environment + ".json";
         }

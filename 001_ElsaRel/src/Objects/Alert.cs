@@ -61,18 +61,18 @@ namespace ElsaRel.Objects
         {
             get
             {
-                var darkorLight = Application.Current.RequestedTheme == OSAppTheme.Dark ? "white" : "black";
+                var iconColor = Application.Current.RequestedTheme == OSAppTheme.Dark ? "white" : "black";
 
                 switch (MessageType)
                 {
                     case VehicleMessageType:
-                        return $"ic_directions_car_{darkorLight}.png";
+                        return $"ic_directions_car_{iconColor}.png";
                     case AnnouncementMessageType:
-                        return $"ic_notifications_{darkorLight}_36dp.png";
+                        return $"ic_notifications_{iconColor}_36dp.png";
                     case PromotionMessageType:
-                        return $"ic_attach_money_{darkorLight}_36dp.png";
+                        return $"ic_attach_money_{iconColor}_36dp.png";
                     default:
-                        return $"ic_message_{darkorLight}.png";
+                        return $"ic_message_{iconColor}.png";
                 }
             }
         }

@@ -82,8 +82,7 @@ namespace ElsaRel.Services
                     task.ContinueWith(t => _reporting.Report(t.Exception.InnerException), TaskContinuationOptions.OnlyOnFaulted);
                     return Response.Cancellation<Response<T>>();
                 }
-                var taskResponse = await task;
-                return Response<T>.Success(taskResponse);
+                return Response<T>.Success(await task);
             }
             catch (Exception e)
             {

@@ -179,7 +179,7 @@ namespace ElsaRel.Services
         /// <summary>
         /// Starts with an empty handler so it can be raised without a null check.
         /// </summary>
-        public static event EventHandler<int> AlertBadgeChanged = (a, c) => { };
+        public static event EventHandler<int> AlertBadgeChanged = (sender, count) => { };
 
         /// <summary>
         /// Kept as a string in storage and in memory, and converted to int on each read.

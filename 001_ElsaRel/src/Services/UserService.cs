@@ -180,12 +180,7 @@ namespace ElsaRel.Services
                 return;
 
             Analytics.TrackEvent("UserService.CreateOrUpdateDevice called");
-            var createDeviceTask = _garageApi.CreateDevice(new UserDevice());
-            await createDeviceTask.ConfigureAwait(false);
-            if (createDeviceTask.IsCanceled)
-                return;
-
-            var response = createDeviceTask.Result;
+            var response = await _garageApi.CreateDevice(new UserDevice()).ConfigureAwait(false);
             if (!response.Success)
                 return;
 
