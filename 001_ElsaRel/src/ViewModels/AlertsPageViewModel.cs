@@ -91,10 +91,8 @@ namespace ElsaRel.ViewModels
             _alertService.AlertsChanged -= CompileAlertsList;
         }
 
-        private async void OnTapped(object navObject)
+        private async void OnTapped(Alert alert)
         {
-            var alert = (Alert)navObject;
-
             var garageVehicle = alert.NavParameterObject as GarageVehicle;
             if (garageVehicle != null)
             {

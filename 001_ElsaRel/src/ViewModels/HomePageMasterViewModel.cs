@@ -38,8 +38,8 @@ namespace ElsaRel.ViewModels
             Parent = parent;
             GenerateMenu();
 
-            _userService.UserChanged -= UserChanaged;
-            _userService.UserChanged += UserChanaged;
+            _userService.UserChanged -= UserChanged;
+            _userService.UserChanged += UserChanged;
 
             LoginPageViewModel.LoginSuccessful -= SetSuccessfulLoginPage;
             LoginPageViewModel.LoginSuccessful += SetSuccessfulLoginPage;
@@ -142,12 +142,12 @@ namespace ElsaRel.ViewModels
             }
         }
 
-        private void SetSuccessfulLoginPage(object sender, EventArgs user)
+        private void SetSuccessfulLoginPage(object sender, EventArgs args)
         {
             Parent.CurrentPage = new RewardsPage();
         }
 
-        private void UserChanaged(object sender, User args)
+        private void UserChanged(object sender, User user)
         {
             OnPropertyChanged("User");
         }

@@ -27,7 +27,7 @@ namespace ElsaRel.ViewModels
             _alerting = alerting;
 
             // Only the newest home page view model follows the desired page.
-            DesiredPageChanged = (a, c) => { };
+            DesiredPageChanged = (sender, args) => { };
             DesiredPageChanged += SetCurrentPage;
 
             Analytics.TrackEvent("Initializing HomePageViewModel");
@@ -50,7 +50,7 @@ namespace ElsaRel.ViewModels
             set { SetProperty(ref _currentPage, value); }
         }
 
-        public static event EventHandler DesiredPageChanged = (a, c) => { };
+        public static event EventHandler DesiredPageChanged = (sender, args) => { };
 
         public static Page GetPage(string pageName)
         {

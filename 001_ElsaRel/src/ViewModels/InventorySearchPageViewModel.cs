@@ -128,17 +128,17 @@ namespace ElsaRel.ViewModels
                 : _userService.User.HomeYardLocationCode.ToString();
             var yearMakeModel =
                 $"{Vehicle.YearRange.Replace(" ", string.Empty)} {Vehicle.Make} {Vehicle.Model}";
-            var vehicles = await _processing.Process<ObrenexApiResponse<TORRORAResponse>>(
+            var response = await _processing.Process<ObrenexApiResponse<TORRORAResponse>>(
                 _userService.GetYardInventory(yardCodes, yearMakeModel, 100));
 
-            if (!vehicles.Succeed)
+            if (!response.Succeed)
             {
                 IsBusy = false;
-                await _alerting.ShowDefaultWarning(vehicles.GetFormattedErrors());
+                await _alerting.ShowDefaultWarning(response.GetFormattedErrors());
                 return;
             }
 
-            foreach (var item in vehicles.Data.ResponseData.Vehicles)
+            foreach (var item in response.Data.ResponseData.Vehicles)
             {
                 var yard =
                     _yardService.Yards.FirstOrDefault(y =>
@@ -146,7 +146,7 @@ namespace ElsaRel.ViewModels
                 item.Yard = yard ?? new Yard();
             }
 
-            VehicleSearchResults.ReplaceRange(vehicles.Data.ResponseData.Vehicles);
+            VehicleSearchResults.ReplaceRange(response.Data.ResponseData.Vehicles);
             OnPropertyChanged(nameof(VehicleSearchResults));
             OnPropertyChanged(nameof(ShowNoResultsMessage));
         }

@@ -193,8 +193,8 @@ namespace ElsaRel.ViewModels
 		{
 			MyYards =
 				new ObservableCollection<Objects.Yard>(AssociateRelativeDistances(Yards.ToList(), MapPosition.Latitude, MapPosition.Longitude, false));
-			var num = MyYards.Count >= 2 ? MyYards[1].DistanceFromUser : 20;
-			ZoomLevel = Distance.FromKilometers(num + 10);
+			var secondYardDistance = MyYards.Count >= 2 ? MyYards[1].DistanceFromUser : 20;
+			ZoomLevel = Distance.FromKilometers(secondYardDistance + 10);
 			Map.MoveToMapRegion(MapSpan.FromCenterAndRadius(MapPosition, ZoomLevel), true);
 		}
 

@@ -153,7 +153,7 @@ namespace ElsaRel.ViewModels
 					InputType = InputType.Email,
 					OnTextChanged = EmailKeyUp,
 					Title = "Forgot Username or Password",
-					OnAction = ProcessResendRegistration,
+					OnAction = ProcessForgotPassword,
 					IsCancellable = true
 				});
 			});
@@ -172,11 +172,11 @@ namespace ElsaRel.ViewModels
 			}
 		}
 
-		private async void ProcessResendRegistration(PromptResult model)
+		private async void ProcessForgotPassword(PromptResult result)
 		{
-			if (!model.Ok) return;
+			if (!result.Ok) return;
 
-			var response = await _processing.Process<ObrenexApiResponse<bool>>(_userService.ForgotPassword(model.Text));
+			var response = await _processing.Process<ObrenexApiResponse<bool>>(_userService.ForgotPassword(result.Text));
 
 			if (response.Canceled) return;
 
@@ -186,7 +186,7 @@ namespace ElsaRel.ViewModels
 				return;
 			}
 
-			var displayMessage = string.Format(response.Data.ResponseData ? Resources.Lang.ForgotPasswordSuccess : Resources.Lang.ForgotPasswordFail, model.Text);
+			var displayMessage = string.Format(response.Data.ResponseData ? Resources.Lang.ForgotPasswordSuccess : Resources.Lang.ForgotPasswordFail, result.Text);
 
 			Device.BeginInvokeOnMainThread(async () =>
 			{

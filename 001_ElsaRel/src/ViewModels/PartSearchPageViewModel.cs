@@ -92,7 +92,7 @@ namespace ElsaRel.ViewModels
 
         public IEnumerable<InterchangePart> AllPartOptions => _vehicleService.PartOptions;
 
-        public string TitleDisplayMesage => Lang.SearchingParts + Yard?.DisplayTitle;
+        public string TitleDisplayMessage => Lang.SearchingParts + Yard?.DisplayTitle;
 
         public bool ShowAdditionalYards
         {
@@ -121,7 +121,7 @@ namespace ElsaRel.ViewModels
 
                 SetProperty(ref _yard, value);
                 OnPropertyChanged(nameof(SearchAdditionalYards));
-                OnPropertyChanged(nameof(TitleDisplayMesage));
+                OnPropertyChanged(nameof(TitleDisplayMessage));
             }
         }
 
@@ -192,7 +192,7 @@ namespace ElsaRel.ViewModels
             IsBusy = true;
 
             var selectedPartNumbers = new List<string>();
-            var selectedYardsList = Yards.Where(y => y.IsSelected).ToList().Select(y2 => y2.Item.LocationCode).ToList();
+            var selectedYardsList = Yards.Where(y => y.IsSelected).Select(y => y.Item.LocationCode).ToList();
             if (_vehicleService.PartOptions.Any(po => !string.IsNullOrEmpty(po.FitmentNote)))
             {
                 if (string.IsNullOrEmpty(Settings.SelectedPartOption?.InterchangeNumber))

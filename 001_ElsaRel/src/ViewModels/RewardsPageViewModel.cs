@@ -149,7 +149,7 @@ namespace ElsaRel.ViewModels
                 }
             }
 
-            public string QuantityText => string.Format(Reward.Quantity == 1 + "" ? Lang.RewardQuantitySingle : Lang.RewardQuantity, Reward.Quantity, Reward.RewardName);
+            public string QuantityText => string.Format(Reward.Quantity == "1" ? Lang.RewardQuantitySingle : Lang.RewardQuantity, Reward.Quantity, Reward.RewardName);
         }
     }
 }
