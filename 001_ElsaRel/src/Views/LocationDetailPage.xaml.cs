@@ -287,10 +287,9 @@ namespace ElsaRel.Views
             rootLayout.Children.Add(scrollView);
 
             var footerLayout = new StackLayout { VerticalOptions = LayoutOptions.End };
-            var footerImageResource = new ElsaRel.MarkupExtensions.ImageResourceExtension { Source = "footer.png" };
             footerLayout.Children.Add(new Image
             {
-                Source = (ImageSource)((IMarkupExtension)footerImageResource).ProvideValue(null)
+                Source = (ImageSource)new ElsaRel.MarkupExtensions.ImageResourceExtension { Source = "footer.png" }.ProvideValue(null)
             });
             rootLayout.Children.Add(footerLayout);
 

@@ -42,9 +42,7 @@ namespace ElsaRel.Views
 			App.BlockBack = true;
 			_viewModel.OnAppearing();
 
-			WebViewSource htmlSource = new HtmlWebViewSource();
-			((HtmlWebViewSource)htmlSource).Html = _viewModel.TermsHtml;
-			Browser.Source = htmlSource;
+			Browser.Source = new HtmlWebViewSource { Html = _viewModel.TermsHtml };
 		}
 
 		protected override void OnDisappearing()

@@ -6,13 +6,12 @@ using ElsaRel.ViewModels;
 using ElsaRel.Views.Behaviors;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using XFX = Xamarin.Forms.Xaml;
 using MenuItem = Xamarin.Forms.MenuItem;
 
 namespace ElsaRel.Views
 {
 
-	[XFX.XamlCompilation(XFX.XamlCompilationOptions.Compile)]
+	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class RegistrationPage : ContentPage
 	{
 		private readonly RegistrationPageViewModel _viewModel;
@@ -186,7 +185,7 @@ namespace ElsaRel.Views
 		}
 
 		static ImageSource ImageFromResource(string name)
-			=> (ImageSource)((IMarkupExtension)new ImageResourceExtension { Source = name }).ProvideValue(null);
+			=> (ImageSource)new ImageResourceExtension { Source = name }.ProvideValue(null);
 
 		static ToolbarItem CreateToolbarItem(string automationId, string commandPath, string text)
 		{
