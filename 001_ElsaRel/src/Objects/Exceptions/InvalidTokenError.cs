@@ -2,10 +2,7 @@ namespace ElsaRel.Objects.Exceptions
 {
     public class InvalidTokenError : AppError
     {
-        public InvalidTokenError() : base(new string[]
-
-        {
-        })
+        public InvalidTokenError() : base(new string[] { })
         {
         }
     }
